@@ -165,10 +165,9 @@ public class ChallengeResultPanel : MonoBehaviour {
                         //竞速模式用时少者胜出
                         if (i / 2 == 0)
                         {
-                            // Highlights the winner yellow; whether slot i or i-1 is highlighted
-                            // is reversed between the first pair and later pairs.
-                            scoreLabel.color = winner == 1 ? Color.yellow : Color.white;
-                            roundScores[i - 1].FindChild("Score").GetComponent<UILabel>().color = winner == 1 ? Color.white : Color.yellow;
+                            // Highlights the winner yellow, as the later pairs do.
+                            scoreLabel.color = winner == 1 ? Color.white : Color.yellow;
+                            roundScores[i - 1].FindChild("Score").GetComponent<UILabel>().color = winner == 1 ? Color.yellow : Color.white;
                         }
                         //计时模式用时多者胜出
                         else
