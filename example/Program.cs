@@ -126,9 +126,14 @@ public static class Program
 		GPGTurnBasedMultiplayer.otherPlayerTakesTurn("E", "opponent;9;0;8");
 		GPGTurnBasedMultiplayer.otherPlayerTakesTurn("F", "opponent;9;0;8");
 		scene = new Scene("Rush");
+		scene.audioContainer.audioClips = new AudioClip[0];
 		Engine.Frame();
 		TurnBaseController.LoadMatches();
 		Console.WriteLine("[6] the other player started E and F; back in Rush, matches reloaded (A and B are over, three at most): " + PlayerPrefs.GetString("MatchInfo"));
+		Console.WriteLine("[8] inbox, match E, in a build whose scene lacks the click sound; Play:");
+		Inbox("E");
+		Click(scene.nextButton);
+		Console.WriteLine("[8] silent; PuzzleLevel " + PlayerPrefs.GetInt("PuzzleLevel") + ", run " + scene.game.currentGameState);
 		Console.WriteLine("[10] Escape in Rush:");
 		Engine.PressKey(KeyCode.Escape);
 		Console.WriteLine("[10] level " + Application.loadedLevelName);

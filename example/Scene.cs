@@ -24,6 +24,7 @@ public class Scene
 	public PlayerController player;
 	public MissionsController missions;
 	public AppConfigController appConfig;
+	public AudioContainer audioContainer;
 	public ChallengeResultPanel panel;
 	public UILabel[] scores = new UILabel[6];
 	public GameObject nextButton;
@@ -52,7 +53,8 @@ public class Scene
 		game = controllers.AddComponent<GameController>();
 		player = new GameObject("Player").AddComponent<PlayerController>();
 		game.playerController = player;
-		controllers.AddComponent<AudioContainer>().audioClips = new AudioClip[] { new AudioClip { name = "mission" }, new AudioClip { name = "generic" } };
+		audioContainer = controllers.AddComponent<AudioContainer>();
+		audioContainer.audioClips = new AudioClip[] { new AudioClip { name = "mission" }, new AudioClip { name = "generic" } };
 		controllers.AddComponent<GameCharSceneSetting>().gameCharSceneInfo = new GameCharSceneInfo {
 			missionAchievementList = RushGoals.Select(m => new MissionAchievement { missionKey = m }).ToArray() };
 		appConfig = controllers.AddComponent<AppConfigController>();
