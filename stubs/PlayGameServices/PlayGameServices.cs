@@ -92,7 +92,7 @@ public static class GPGTurnBasedMultiplayer
 
 	public static void showInbox()
 	{
-		GPGTurnBasedMatch match = matches.Find(m => m.matchId == inboxChoice);
+		GPGTurnBasedMatch match = find(inboxChoice);
 		if (match != null) GPGTurnBasedManager.onMatchChanged(match);
 	}
 
@@ -106,7 +106,7 @@ public static class GPGTurnBasedMultiplayer
 
 	public static void takeTurn(string matchId, byte[] matchData, string pendingParticipantId)
 	{
-		GPGTurnBasedMatch match = matches.Find(m => m.matchId == matchId);
+		GPGTurnBasedMatch match = find(matchId);
 		if (match == null)
 		{
 			GPGTurnBasedManager.onTakeTurnCompleted(false, "unknown match " + matchId);
@@ -119,7 +119,7 @@ public static class GPGTurnBasedMultiplayer
 
 	public static void finishMatchWithData(string matchId, byte[] matchData, List<GPGTurnBasedParticipantResult> results)
 	{
-		GPGTurnBasedMatch match = matches.Find(m => m.matchId == matchId);
+		GPGTurnBasedMatch match = find(matchId);
 		match.matchData = matchData;
 		match.results = results;
 		match.status = GPGTurnBasedMatchStatus.Complete;
@@ -129,7 +129,7 @@ public static class GPGTurnBasedMultiplayer
 	/// <summary>The local player leaves while it is the other's turn; the match ends for it.</summary>
 	public static void leaveOutOfTurn(string matchId)
 	{
-		GPGTurnBasedMatch match = matches.Find(m => m.matchId == matchId);
+		GPGTurnBasedMatch match = find(matchId);
 		match.players.RemoveAll(p => p.participantId == match.localParticipantId);
 		match.status = GPGTurnBasedMatchStatus.Complete;
 	}
@@ -141,7 +141,7 @@ public static class GPGTurnBasedMultiplayer
 	/// </summary>
 	public static void otherPlayerTakesTurn(string matchId, string turn)
 	{
-		GPGTurnBasedMatch match = matches.Find(m => m.matchId == matchId) ?? newMatch(matchId);
+		GPGTurnBasedMatch match = find(matchId) ?? newMatch(matchId);
 		if (match.matchData != null && match.matchData.Length > 0)
 			turn = Encoding.UTF8.GetString(match.matchData) + ";" + turn;
 		match.matchData = Encoding.UTF8.GetBytes(turn);
@@ -157,6 +157,11 @@ public static class GPGTurnBasedMultiplayer
 		inboxChoice = null;
 		GPGManager.clear();
 		GPGTurnBasedManager.clear();
+	}
+
+	static GPGTurnBasedMatch find(string matchId)
+	{
+		return matches.Find(m => m.matchId == matchId);
 	}
 
 	static GPGTurnBasedMatch newMatch(string matchId)
