@@ -92,7 +92,7 @@ public static class Program
 		Console.WriteLine("[8] the next button is clicked:");
 		Click(scene.nextButton);
 		Console.WriteLine("[8] Level " + PlayerPrefs.GetString("Level") + ", PlayMode " + PlayerPrefs.GetInt("PlayMode") + ", PuzzleLevel " + PlayerPrefs.GetInt("PuzzleLevel")
-			+ "; run " + scene.game.currentGameState + ", panel " + (scene.panel.panel.activeSelf ? "shown" : "hidden"));
+			+ "; run " + scene.game.currentGameState + ", panel " + PanelState());
 		scene.player.distanceTravelled = 180;
 		Console.WriteLine("[9] the run ends after 12 s:");
 		TurnBaseController.EndTurnWithScore(12);
@@ -143,10 +143,10 @@ public static class Program
 		Engine.PressKey(KeyCode.A);
 		ShowPanel();
 		scene.panel.DismissResultPanel();
-		Console.WriteLine("[10] DismissResultPanel: panel " + (scene.panel.panel.activeSelf ? "shown" : "hidden"));
+		Console.WriteLine("[10] DismissResultPanel: panel " + PanelState());
 		Engine.PressKey(KeyCode.A);
 		scene.panel.gameObject.SendMessage("OnHomeButtonPressed");
-		Console.WriteLine("[10] key A, then the home button: level " + Application.loadedLevelName + ", panel " + (scene.panel.panel.activeSelf ? "shown" : "hidden"));
+		Console.WriteLine("[10] key A, then the home button: level " + Application.loadedLevelName + ", panel " + PanelState());
 
 		Job(11, "ChangeUIAtlas's editor commands");
 		Engine.PressKey(KeyCode.A);
@@ -236,6 +236,11 @@ public static class Program
 		TurnBaseController.FindCurrentChallenge();
 		Engine.Frame(0.5f);
 		ShowPanel();
+	}
+
+	static string PanelState()
+	{
+		return scene.panel.panel.activeSelf ? "shown" : "hidden";
 	}
 
 	static void ShowPanel()

@@ -119,8 +119,7 @@ public class ChallengeTests : GameTest
 	[Fact]
 	public void ReopenedMatchWorksOutTheTurnFromItsData()
 	{
-		Engine.Frame();
-		PlayGameServices.authenticate();
+		SignInWith();
 		GPGTurnBasedMultiplayer.otherPlayerTakesTurn("A", "opponent;15;0;42;local-player;12;0;42;opponent;30;1;7");
 		Engine.Frame(0.5f);
 		Assert.Equal("A;0", PlayerPrefs.GetString("MatchInfo"));

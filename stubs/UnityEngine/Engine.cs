@@ -25,18 +25,14 @@ namespace UnityEngine
 					b.started = true;
 					Call(b, "Start");
 				}
-			foreach (MonoBehaviour b in Behaviours())
-				if (b.started && b.gameObject.activeInHierarchy)
-					Call(b, "Update");
+			CallStarted("Update");
 			foreach (var due in invokes.FindAll(x => x.due <= time))
 			{
 				invokes.Remove(due);
 				if (due.target.gameObject.activeInHierarchy)
 					Call(due.target, due.method);
 			}
-			foreach (MonoBehaviour b in Behaviours())
-				if (b.started && b.gameObject.activeInHierarchy)
-					Call(b, "OnGUI");
+			CallStarted("OnGUI");
 			keyDown = null;
 			clickedButton = null;
 		}
@@ -80,6 +76,13 @@ namespace UnityEngine
 			MethodInfo m = c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
 			if (m != null)
 				m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, null, null);
+		}
+
+		static void CallStarted(string method)
+		{
+			foreach (MonoBehaviour b in Behaviours())
+				if (b.started && b.gameObject.activeInHierarchy)
+					Call(b, method);
 		}
 
 		static List<MonoBehaviour> Behaviours()
