@@ -18,7 +18,7 @@ public static class Program
 		MissionsController.OnMissionUnlocked += m => Console.WriteLine("  unlocked: " + m);
 		MissionsController.OnMissionCompleted += m => Console.WriteLine("  completed: " + m + " \"" + MissionsController.getMissionName(m) + "\"");
 
-		// The other player starts four matches while this game is closed; they wait in the service.
+		// The other player starts two matches while this game is closed; they wait in the service.
 		foreach (string id in new[] { "A", "B" })
 			GPGTurnBasedMultiplayer.otherPlayerTakesTurn(id, "opponent;15;0;42");
 

@@ -74,8 +74,16 @@ namespace UnityEngine
 		internal static void Call(Component c, string method)
 		{
 			MethodInfo m = c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
-			if (m != null)
-				m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, null, null);
+			try
+			{
+				if (m != null)
+					m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, null, null);
+			}
+			catch (System.Exception e)
+			{
+				// As Unity does: the exception goes to the log, and the frame goes on.
+				Debug.LogError(e);
+			}
 		}
 
 		static void CallStarted(string method)
