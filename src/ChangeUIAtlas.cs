@@ -94,8 +94,9 @@ public class ChangeUIAtlas : MonoBehaviour {
 
 		for (int i = 0; i < sprites.Length; i ++)
 		{
-			// Reads atlas.name directly, so a sprite with no atlas assigned stops the count with
-			// an exception.
+			// A sprite with no atlas assigned is left out of the count.
+			if (sprites[i].atlas == null)
+				continue;
 			if (!atlasMaps.ContainsKey(sprites[i].atlas.name))
 			{
 				atlasMaps.Add(sprites[i].atlas.name, 0);
@@ -119,7 +120,9 @@ public class ChangeUIAtlas : MonoBehaviour {
 		
 		for (int i = 0; i < labels.Length; i ++)
 		{			
-			// Same as checkAtlas: a label with no font assigned stops the count.
+			// Same as checkAtlas: a label with no font assigned is left out of the count.
+			if (labels[i].font == null)
+				continue;
 			if (!fontMaps.ContainsKey(labels[i].font.name))
 			{
 				fontMaps.Add(labels[i].font.name, 0);

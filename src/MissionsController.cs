@@ -177,12 +177,13 @@ public class MissionsController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Unhooks the static GameController event so a destroyed controller is not called. The
-	/// sound-volume handler added in Start is not removed here.
+	/// Unhooks the static GameController and PlayerData events so a destroyed controller is not
+	/// called.
 	/// </summary>
 	void OnDestroy()
 	{
 		removeListeners();
+		PlayerData.OnSoundVolumeChanged -= onSoundVolumeChanged;
 	}
 
 	// Use this for initialization

@@ -117,9 +117,9 @@ public class TurnBaseController : MonoBehaviour {
 
 	}
 	private void SaveMatchInfo() {
-		// An empty dictionary writes nothing, so any string already stored under "MatchInfo"
-		// stays.
+		// An empty dictionary clears "MatchInfo", so forgotten matches are not read again.
 		if (matchInfoDict.Count == 0) {
+			PlayerPrefs.DeleteKey ("MatchInfo");
 			return;
 		}
 

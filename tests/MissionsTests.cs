@@ -102,5 +102,12 @@ public class MissionsTests : GameTest
 		PlayerData.settingsSoundVolume = 0.3f;
 		Assert.Equal(0.3f, scene.missions.audio.volume);
 		Assert.Equal(0.3f, PlayerPrefs.GetFloat("settingsSoundVolume"));
+
+		MissionsController unloaded = scene.missions;
+		scene = new Scene("Rush");
+		Engine.Frame();
+		PlayerData.settingsSoundVolume = 0.6f;
+		Assert.Equal(0.6f, scene.missions.audio.volume);
+		Assert.Equal(0.3f, unloaded.audio.volume);
 	}
 }

@@ -47,6 +47,7 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { prefs[key] = value; }
 		public static void SetInt(string key, int value) { prefs[key] = value; }
 		public static void SetFloat(string key, float value) { prefs[key] = value; }
+		public static void DeleteKey(string key) { prefs.Remove(key); }
 
 		static T Get<T>(string key, T defaultValue)
 		{
