@@ -18,7 +18,7 @@ public class ChallengeResultPanel : MonoBehaviour {
     {
         // Registers itself in Awake so TurnBaseController can reach the panel before any Start
         // runs.
-        TurnBaseController.reulstPanel = this;
+        TurnBaseController.resultPanel = this;
     }
 
     void Start()

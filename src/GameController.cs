@@ -43,11 +43,11 @@ public class GameController : MonoBehaviour {
 	public void guiEvent (GuiEvents.GuiEventType guiEventType) {
 		switch (guiEventType) {
 		case GuiEvents.GuiEventType.ChallengePanel:
-			TurnBaseController.reulstPanel.panel.SetActive (true);
+			TurnBaseController.resultPanel.panel.SetActive (true);
 			break;
 
 		case GuiEvents.GuiEventType.TapToStart:
-			TurnBaseController.reulstPanel.panel.SetActive (false);
+			TurnBaseController.resultPanel.panel.SetActive (false);
 
 			currentScore = 0;
 			currentCoins = 0;

@@ -20,7 +20,7 @@ public class TurnBaseController : MonoBehaviour {
 	private Dictionary<string,int> matchInfoDict;
 	private List<Turn> turnList;
 	private GPGTurnBasedMatch _currentMatch;
-	public static ChallengeResultPanel reulstPanel;
+	public static ChallengeResultPanel resultPanel;
 
 	private void Awake() {
 		DontDestroyOnLoad (gameObject);
@@ -302,7 +302,7 @@ public class TurnBaseController : MonoBehaviour {
 		turnList [turnList.Count-1].score = score;
 
 		GameController.GetInstance().guiEvent(GuiEvents.GuiEventType.ChallengePanel);
-		reulstPanel.UpdateRoundUI (turnList,false,false,true); //result true means already end
+		resultPanel.UpdateRoundUI (turnList,false,false,true); //result true means already end
 
 		//game end;
 		if (turnList.Count >= 6) {
@@ -361,7 +361,7 @@ public class TurnBaseController : MonoBehaviour {
 		}
 
 		GameController.GetInstance().guiEvent(GuiEvents.GuiEventType.ChallengePanel);
-		reulstPanel.UpdateRoundUI (turnList,_currentMatch.isLocalPlayersTurn, _currentMatch.status == GPGTurnBasedMatchStatus.ThemTurn | _currentMatch.status == GPGTurnBasedMatchStatus.Complete | _currentMatch.status == GPGTurnBasedMatchStatus.Expired,false);
+		resultPanel.UpdateRoundUI (turnList,_currentMatch.isLocalPlayersTurn, _currentMatch.status == GPGTurnBasedMatchStatus.ThemTurn | _currentMatch.status == GPGTurnBasedMatchStatus.Complete | _currentMatch.status == GPGTurnBasedMatchStatus.Expired,false);
 	}
 
 	//called on the button event
