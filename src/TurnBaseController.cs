@@ -42,7 +42,7 @@ public class TurnBaseController : MonoBehaviour {
 		};
 
 		GPGTurnBasedManager.matchChangedEvent += matchChanged;
-		GPGTurnBasedManager.loadMatchesCompletedEvent += OnLoadMatcheseEvent;
+		GPGTurnBasedManager.loadMatchesCompletedEvent += OnLoadMatchesEvent;
 		GPGTurnBasedManager.takeTurnCompletedEvent += OnTakeTurnCompletedEvent;
 	}
 
@@ -50,7 +50,7 @@ public class TurnBaseController : MonoBehaviour {
 	/// Forgets tracked matches that are no longer active. Only non-premium players get other active
 	/// matches added here, and only up to three.
 	/// </summary>
-	private void OnLoadMatcheseEvent(bool didSucceed, string error, List<GPGTurnBasedMatch> matches) {
+	private void OnLoadMatchesEvent(bool didSucceed, string error, List<GPGTurnBasedMatch> matches) {
 		if (didSucceed) {
 			ReadMatchInfo();
 
