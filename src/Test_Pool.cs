@@ -26,7 +26,7 @@ public class Test_Pool : MonoBehaviour {
         GUI.Label (new Rect (10, 50, 400, 20), "FRE:" + _pool.itemsFree);
 
         if (GUI.Button (new Rect (10, 100, 100, 20), "GET")) {
-            StaticModel_PoolItem item = (StaticModel_PoolItem)_pool.fetch ();
+            StaticModel_PoolItem item = _pool.fetch ();
             // A null item is skipped, so pressing GET on an exhausted pool does nothing.
             if (item != null) {
                 item.prefabInstance.transform.position = new Vector3 (Random.Range (-5f, 5f), 0, Random.Range (-5f, 5f));

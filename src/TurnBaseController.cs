@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using System.Linq;
-using System.Xml.Linq;
 
 public class TurnBaseController : MonoBehaviour {
 
@@ -233,7 +232,6 @@ public class TurnBaseController : MonoBehaviour {
 			}
 		}
 
-		string mydata = PlayGameServices.getLocalPlayerInfo().playerId;
 		string pendingParticipantId = null;
 		// An opponent id is only known once no auto-match slot is open. Otherwise null is sent.
 		if (_currentMatch.availableAutoMatchSlots == 0)
@@ -251,7 +249,7 @@ public class TurnBaseController : MonoBehaviour {
 		Debug.Log("End using pendingParticipantId: " + pendingParticipantId);
 		
 		List<GPGTurnBasedParticipantResult> resultList = new List<GPGTurnBasedParticipantResult>();
-		if (winPlayerId == mydata) {
+		if (winPlayerId == playerID) {
 			resultList.Add(new GPGTurnBasedParticipantResult(_currentMatch.localParticipantId,GPGTurnBasedParticipantResultStatus.Win));
 			resultList.Add(new GPGTurnBasedParticipantResult(pendingParticipantId,GPGTurnBasedParticipantResultStatus.Loss));
 		}else {
